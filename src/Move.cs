@@ -50,10 +50,8 @@ public class Move : SkillWithUse
             {
                 stayTimer = 0;
             }
-            // The offset adds startPosition's components again: start (2,0,3) with offsets 0 gives
-            // (4,0,6).
-            unit.agent.SetDestination(startPosition + new Vector3(startPosition.x + UnityEngine.Random.Range(0, walkRadius),
-                                startPosition.y + UnityEngine.Random.Range(0, walkRadius), startPosition.z + UnityEngine.Random.Range(0, walkRadius)));
+            unit.agent.SetDestination(startPosition + new Vector3(UnityEngine.Random.Range(0, walkRadius),
+                                UnityEngine.Random.Range(0, walkRadius), UnityEngine.Random.Range(0, walkRadius)));
         }
     }
 

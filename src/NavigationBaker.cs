@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.AI;
 using System.Linq;
+using ZalbeTro.Utils.Extensions;
 
 public class NavigationBaker : Singleton<NavigationBaker>
 {

@@ -1,4 +1,3 @@
-using SN.UI.Shop;
 using System.Collections.Generic;
 using UnityEngine;
 

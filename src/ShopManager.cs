@@ -200,7 +200,7 @@ public class ShopManager : MonoBehaviour
 		// NoMoney window.
 		if (ConcreteMenuManager.Instance.playerMoney >= item.cost && GamePlayController.Instance.maxAnimal > GamePlayController.Instance.unitObjects.Count)
 		{
-			AudioManager.Play("buy");
+			AudioManager.Play("Buy");
 			ConcreteMenuManager.Instance.AddMoney(-item.cost);
 			item.isBuy = true;
 			MadeSelectOff();

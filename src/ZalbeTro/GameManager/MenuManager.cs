@@ -70,34 +70,34 @@ namespace ZalbeTro.GameManager {
 			// the same press.
 			if (mainMenu) {
 				mainMenu.AddEventOnButton(GameButtons.Start, delegate {
-					GameEvents.Instance.tapShop();
+					GameEvents.Instance.tapShop.Invoke();
 				});
 				mainMenu.AddEventOnButton(GameButtons.Options, delegate {
-					GameEvents.Instance.tapSettings();
+					GameEvents.Instance.tapSettings.Invoke();
 				});
 
 				mainMenu.AddEventOnButton(GameButtons.PrivacyPolicy, delegate {
-					GameEvents.Instance.tapPrivacyPolicy();
+					GameEvents.Instance.tapPrivacyPolicy.Invoke();
 				});
 
 				mainMenu.AddEventOnButton(GameButtons.License, delegate {
-					GameEvents.Instance.tapLicense();
+					GameEvents.Instance.tapLicense.Invoke();
 				});
 
 				mainMenu.AddEventOnButton(GameButtons.CrossPromo, delegate {
-					GameEvents.Instance.tapCrosspromo();
+					GameEvents.Instance.tapCrosspromo.Invoke();
 				});
 
 				mainMenu.AddEventOnButton(GameButtons.YouTube, delegate {
-					GameEvents.Instance.tapYouTube();
+					GameEvents.Instance.tapYouTube.Invoke();
 				});
 
 				mainMenu.AddEventOnButton(GameButtons.MoreGames, delegate {
-					GameEvents.Instance.tapMoreGames();
+					GameEvents.Instance.tapMoreGames.Invoke();
 				});
 
 				mainMenu.AddEventOnButton(GameButtons.RateUs, delegate {
-					GameEvents.Instance.tapRateGame();
+					GameEvents.Instance.tapRateGame.Invoke();
 				});
 
                 // When a save cell exists and is already marked loaded, the player is asked
@@ -113,7 +113,7 @@ namespace ZalbeTro.GameManager {
                     {
                         SaveManager.Instance.isLoaded = true;
                         GamePlayController.Instance.SetLoadFlag(true);
-                        GameEvents.Instance.tapPlayGame();
+                        GameEvents.Instance.tapPlayGame.Invoke();
                     }    
                 });
 				// Passing true to Show appears to layer Settings over the main menu rather than
@@ -133,10 +133,10 @@ namespace ZalbeTro.GameManager {
 
 			if (shop) {
 				shop.AddEventOnButton(GameButtons.Back, delegate {
-					GameEvents.Instance.tapMainMenu();
+					GameEvents.Instance.tapMainMenu.Invoke();
 				});
 				shop.AddEventOnButton(GameButtons.Next, delegate {
-					GameEvents.Instance.tapLevels();
+					GameEvents.Instance.tapLevels.Invoke();
 				});
 				shop.AddEventOnButton(GameButtons.Back, delegate {
 					WindowManager.Show(WindowType.MainMenu);
@@ -152,7 +152,7 @@ namespace ZalbeTro.GameManager {
 			#region Levels
 			if (levels) {
 				levels.AddEventOnButton(GameButtons.Back, delegate {
-					GameEvents.Instance.tapShop();
+					GameEvents.Instance.tapShop.Invoke();
 				});
 
 				levels.AddEventOnButton(GameButtons.Back, delegate {
@@ -198,7 +198,7 @@ namespace ZalbeTro.GameManager {
             if (game)
             {
                 game.AddEventOnButton(GameButtons.Pause, delegate {
-                    GameEvents.Instance.tapPause();
+                    GameEvents.Instance.tapPause.Invoke();
                 });
                 // Pause shows as an overlay so the game window stays underneath, and Close on the
                 // pause window only hides it.
@@ -216,24 +216,24 @@ namespace ZalbeTro.GameManager {
 
 			if (pause) {
 				pause.AddEventOnButton(GameButtons.Close, delegate {
-					GameEvents.Instance.tapResume();
+					GameEvents.Instance.tapResume.Invoke();
 				});
 				pause.AddEventOnButton(GameButtons.Options, delegate {
-					GameEvents.Instance.tapSettings();
+					GameEvents.Instance.tapSettings.Invoke();
 				});
 				pause.AddEventOnButton(GameButtons.Menu, delegate {
-					GameEvents.Instance.tapMainMenu();
+					GameEvents.Instance.tapMainMenu.Invoke();
 				});
 				pause.AddEventOnButton(GameButtons.Restart, delegate {
-					GameEvents.Instance.tapRestart();
+					GameEvents.Instance.tapRestart.Invoke();
 				});
 
 				pause.AddEventOnButton(GameButtons.CrossPromo, delegate {
-					GameEvents.Instance.tapCrosspromo();
+					GameEvents.Instance.tapCrosspromo.Invoke();
 				});
 
 				pause.AddEventOnButton(GameButtons.YouTube, delegate {
-					GameEvents.Instance.tapYouTube();
+					GameEvents.Instance.tapYouTube.Invoke();
 				});
 
                 // Closing just hides the pause window and leaves the screen beneath it as it was.
@@ -252,11 +252,11 @@ namespace ZalbeTro.GameManager {
 				});
 
 				pause.AddEventOnButton(GameButtons.MoreGames, delegate {
-					GameEvents.Instance.tapMoreGames();
+					GameEvents.Instance.tapMoreGames.Invoke();
 				});
 
 				pause.AddEventOnButton(GameButtons.RateUs, delegate {
-					GameEvents.Instance.tapRateGame();
+					GameEvents.Instance.tapRateGame.Invoke();
 				});
 			}
 
@@ -266,16 +266,16 @@ namespace ZalbeTro.GameManager {
 
 			if (lose) {
 				lose.AddEventOnButton(GameButtons.Options, delegate {
-					GameEvents.Instance.tapSettings();
+					GameEvents.Instance.tapSettings.Invoke();
 				});
 				lose.AddEventOnButton(GameButtons.Shop, delegate {
-					GameEvents.Instance.tapShop();
+					GameEvents.Instance.tapShop.Invoke();
 				});
 				lose.AddEventOnButton(GameButtons.Menu, delegate {
-					GameEvents.Instance.tapMainMenu();
+					GameEvents.Instance.tapMainMenu.Invoke();
 				});
 				lose.AddEventOnButton(GameButtons.Restart, delegate {
-					GameEvents.Instance.tapRestart();
+					GameEvents.Instance.tapRestart.Invoke();
 				});
 				
 				lose.AddEventOnButton(GameButtons.Options, delegate {
@@ -292,11 +292,11 @@ namespace ZalbeTro.GameManager {
 				});
 
 				lose.AddEventOnButton(GameButtons.MoreGames, delegate {
-					GameEvents.Instance.tapMoreGames();
+					GameEvents.Instance.tapMoreGames.Invoke();
 				});
 
 				lose.AddEventOnButton(GameButtons.RateUs, delegate {
-					GameEvents.Instance.tapRateGame();
+					GameEvents.Instance.tapRateGame.Invoke();
 				});
 			}
 
@@ -306,19 +306,19 @@ namespace ZalbeTro.GameManager {
 
 			if (win) {
 				win.AddEventOnButton(GameButtons.Next, delegate {
-					GameEvents.Instance.tapNextLevel();
+					GameEvents.Instance.tapNextLevel.Invoke();
 				});
 				win.AddEventOnButton(GameButtons.Options, delegate {
-					GameEvents.Instance.tapSettings();
+					GameEvents.Instance.tapSettings.Invoke();
 				});
 				win.AddEventOnButton(GameButtons.Shop, delegate {
-					GameEvents.Instance.tapShop();
+					GameEvents.Instance.tapShop.Invoke();
 				});
 				win.AddEventOnButton(GameButtons.Menu, delegate {
-					GameEvents.Instance.tapMainMenu();
+					GameEvents.Instance.tapMainMenu.Invoke();
 				});
 				win.AddEventOnButton(GameButtons.Restart, delegate {
-					GameEvents.Instance.tapRestart();
+					GameEvents.Instance.tapRestart.Invoke();
 				});
 				
 				// Next differs from Restart only in the overlay flag, so the win window is kept
@@ -375,11 +375,11 @@ namespace ZalbeTro.GameManager {
                     pause.Hide();
                 });
                 licenses.AddEventOnButton(GameButtons.MoreGames, delegate {
-					GameEvents.Instance.tapMoreGames();
+					GameEvents.Instance.tapMoreGames.Invoke();
 				});
 
 				licenses.AddEventOnButton(GameButtons.RateUs, delegate {
-					GameEvents.Instance.tapRateGame();
+					GameEvents.Instance.tapRateGame.Invoke();
 				});
 			}
 

@@ -1,0 +1,7 @@
+/// <summary>
+/// Type of ShopManager fields that nothing reads.
+/// </summary>
+[System.Serializable]
+public class UpgradeCosts
+{
+}
