@@ -19,8 +19,6 @@ namespace UnityEngine
         }
 
         public Transform parent { get => parentT; set => SetParent(value); }
-        public int childCount => children.Count;
-        public Transform GetChild(int index) => children[index];
 
         public void SetParent(Transform parent, bool worldPositionStays = true)
         {
