@@ -245,7 +245,8 @@ public static class ZooScene
             unit.prefab.AddComponent<Animator>();
             UnitObject unitObject = unit.prefab.AddComponent<UnitObject>();
             unitObject.animator = unit.prefab.GetComponent<Animator>();
-            unit.stats.AddRange(new[] { happy, hunger, age });
+            // Hunger is the Hunger skill's own stat, which it adds to the unit.
+            unit.stats.AddRange(new[] { happy, age });
             unit.skills.AddRange(common);
             if (adult)
             {

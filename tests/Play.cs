@@ -24,8 +24,8 @@ public static class Play
         Log = new StringWriter();
         Console.SetOut(Log);
         Time.timeScale = 1;
-        Random.InitState(seed);
         Program.Start();
+        Random.InitState(seed);
     }
 
     /// <summary>Start on the main menu, then the second that brings the first animal.</summary>
