@@ -15,8 +15,6 @@ namespace UnityEngine
         private readonly Dictionary<string, int> integers = new Dictionary<string, int>();
 
         public void SetInteger(string name, int value) => integers[name] = value;
-
-        public int GetInteger(string name) => integers.TryGetValue(name, out int value) ? value : 0;
     }
 
     public class CanvasGroup : Behaviour
