@@ -1,6 +1,5 @@
 using System.Linq;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 using ZalbeTro.GameManager;
 
@@ -16,13 +15,6 @@ static class Moves
     /// <summary>The windows on screen, in the scene's order.</summary>
     public static string On => string.Join(",", WindowManager.Instance.windows
         .Where(w => w.gameObject.activeInHierarchy).Select(w => w.windowType));
-
-    /// <summary>The scene built again on the same PlayerPrefs, as at the next launch.</summary>
-    public static void Rebuild()
-    {
-        SceneManager.LoadScene(0);
-        Program.Wait(1);
-    }
 
     /// <summary>From the main menu of a zoo with a save: Start, then SetFlagLoad's choice.</summary>
     public static void Start(string choice)
@@ -91,7 +83,7 @@ public class BootTests
         string name = Play.Game.unitObjects[0].unitBase.unitName;
         Assert.True(money > 40);
 
-        Moves.Rebuild();
+        Program.Start(); // the scene built again on the same PlayerPrefs
         Assert.Empty(Play.Game.unitObjects);
         Moves.Start("Continue");
         Assert.Equal("Game", Moves.On);

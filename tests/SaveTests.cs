@@ -20,7 +20,7 @@ public class SaveTests
         Moves.Go("Shop", "Upgrade", "Zoo level");
         Assert.Equal(50, Play.Money);
 
-        Moves.Rebuild();
+        Program.Start(); // the scene built again on the same PlayerPrefs
         Assert.Equal(50, Play.Money);
         Unit lion = Play.Game.generalPool.Single(u => u.itemName == "Lion");
         Assert.True(lion.isBuy && lion.isSelected);
@@ -43,7 +43,7 @@ public class SaveTests
         Program.Execute("addmoney 250");
         Assert.Equal(250, Play.Money);
         Assert.Equal("250", ConcreteMenuManager.Instance.currText[0].text);
-        Moves.Rebuild();
+        Program.Start(); // the scene built again on the same PlayerPrefs
         Assert.Equal(250, Play.Money);
 
         GamePlayController game = Play.Game;
@@ -61,7 +61,7 @@ public class SaveTests
         Play.Begin(nameof(RewardPaysTheRemoteConfigValueAndSavesIt));
         ConcreteMenuManager.Instance.AddRewardMoney(2);
         Assert.Equal(100, Play.Money);
-        Moves.Rebuild();
+        Program.Start(); // the scene built again on the same PlayerPrefs
         Assert.Equal(100, Play.Money);
     }
 

@@ -182,20 +182,13 @@ namespace DG.Tweening
 
         public static Tweener DOAnchorPosY(this RectTransform target, float endValue, float duration)
         {
-            return new Tweener(() =>
-            {
-                float from = target.anchoredPosition.y;
-                return e => target.anchoredPosition = new Vector2(target.anchoredPosition.x, from * (1f - e) + endValue * e);
-            }, duration).SetTarget(target);
+            return DOTween.To(() => target.anchoredPosition.y,
+                y => target.anchoredPosition = new Vector2(target.anchoredPosition.x, y), endValue, duration).SetTarget(target);
         }
 
         public static Tweener DOFade(this CanvasGroup target, float endValue, float duration)
         {
-            return new Tweener(() =>
-            {
-                float from = target.alpha;
-                return e => target.alpha = from * (1f - e) + endValue * e;
-            }, duration).SetTarget(target);
+            return DOTween.To(() => target.alpha, a => target.alpha = a, endValue, duration).SetTarget(target);
         }
 
         public static Tweener DOLookAt(this Transform target, Vector3 towards, float duration, AxisConstraint axisConstraint)

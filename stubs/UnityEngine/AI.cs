@@ -31,7 +31,7 @@ namespace UnityEngine.AI
             if (left == 0) return;
             float step = System.Math.Min(speed * Time.deltaTime, left) / left;
             Vector3 p = transform.position;
-            transform.position = new Vector3(p.x + (target.x - p.x) * step, p.y + (target.y - p.y) * step, p.z + (target.z - p.z) * step);
+            transform.position = p + (target - p) * step;
         }
     }
 

@@ -43,10 +43,9 @@ namespace UnityEngine
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask)
         {
             hitInfo = default;
-            Vector3 d = ray.direction;
-            float len = d.magnitude;
+            float len = ray.direction.magnitude;
             if (len == 0) return false;
-            d = new Vector3(d.x / len, d.y / len, d.z / len);
+            Vector3 d = ray.direction / len;
             foreach (SphereCollider c in Object.FindObjectsOfType<SphereCollider>())
             {
                 if ((layerMask & (1 << c.gameObject.layer)) == 0) continue;
@@ -59,7 +58,7 @@ namespace UnityEngine
                 if (t < 0 || t > maxDistance || (hitInfo.collider != null && t >= hitInfo.distance)) continue;
                 hitInfo.collider = c;
                 hitInfo.distance = t;
-                hitInfo.point = new Vector3(ray.origin.x + d.x * t, ray.origin.y + d.y * t, ray.origin.z + d.z * t);
+                hitInfo.point = ray.origin + d * t;
             }
             return hitInfo.collider != null;
         }
