@@ -219,7 +219,7 @@ public static class ZooScene
         Skill[] common =
         {
             Skill<Move>("Move", 1, s => { s.walkRadius = 6; s.stayDuration = 3; s.moveParametrs.AddRange(new[] { move, stay }); }),
-            Skill<Hunger>("Hunger", 0, s => { s.fatStat = hunger; s.durationTime = 30; }),
+            Skill<Hunger>("Hunger", 0, s => s.fatStat = hunger),
             Skill<Eat>("Eat", 2, s => { s.fatStat = hunger; s.procentUselessEat = 0.3f; s.castRange = 1; s.moveParametr = move; s.animatorState = 3; s.hungryEffect = Effects("Hungry"); }),
             Skill<StatChanger>("Happy", 10, s => { s.stat = happy; s.statChangeValue = -1; }),
             Skill<Fun>("Fun", 5, s => { s.funStat = happy; s.fatStat = hunger; s.funPrefab = Child(assets, "Fun"); s.smiles = Effects("Smile"); }),

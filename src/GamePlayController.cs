@@ -351,8 +351,7 @@ public class GamePlayController : MonoBehaviour
     
     public void OnFood(UnitObject unitObject)
     {
-        // Needs strictly more money than the cost, so an exact balance is refused.
-        if (ConcreteMenuManager.Instance.playerMoney > ShopManager.Instance.GetFoodCost())
+        if (ConcreteMenuManager.Instance.playerMoney >= ShopManager.Instance.GetFoodCost())
         {
             ConcreteMenuManager.Instance.AddMoney((int) -ShopManager.Instance.GetFoodCost());
             // Hunger grows by the same amount as a pet adds to happiness.

@@ -24,12 +24,12 @@ public class Hunger : SkillWithUse
     public override void UseSkill()
     {
         base.UseSkill();
-        // Adds 1 to fat every durationTime seconds; durationTime 5 gives +1 per 5 s.
-        if (timer < Time.time - durationTime)
+        // Takes 1 off fat every cdTime seconds; cdTime 5 gives -1 per 5 s.
+        if (timer < Time.time - cdTime)
         {
             timer = Time.time;
 
-            fatStat.AddValue(1f);
+            fatStat.AddValue(-1f);
 
         }
     }

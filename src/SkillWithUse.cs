@@ -5,7 +5,6 @@ using UnityEngine;
 /// </summary>
 public class SkillWithUse : Skill
 {
-    public float durationTime;
     public float castRange;
     public bool isAlwaysUse;
 

@@ -48,16 +48,16 @@ public class AnimalTests
         Program.Click("InfoUI", "Feed");
         Program.Wait(0.5f);
         Assert.True(Play.Shows(WindowType.NoMoney));
-        Program.Execute("addmoney 100");
+        Program.Execute("addmoney 30"); // exactly the food's price
         before = hunger.GetValue();
         Program.Click("InfoUI", "Feed");
-        Assert.Equal((70f, before + 1), (Play.Money, hunger.GetValue()));
+        Assert.Equal((0f, before + 1), (Play.Money, hunger.GetValue()));
         Program.Wait(0.5f);
 
         Open(animal);
         Program.Click("InfoUI", "Sell");
         Program.Wait(0.5f);
-        Assert.Equal(70 + price, Play.Money);
+        Assert.Equal(price, Play.Money);
         Assert.Empty(Play.Game.unitObjects);
         Assert.True(animal == null);
         Assert.True(Play.Shows(WindowType.Game));
@@ -126,11 +126,14 @@ public class AnimalTests
         Play.NewGame();
         Unit unit = Play.Game.unitObjects[0].unitBase;
         Skill move = unit.GetSkillByName("Move");
-        Stat happy = unit.GetStatByName("Happy");
+        Stat happy = unit.GetStatByName("Happy"), hunger = unit.GetStatByName("Hunger");
         happy.SetValue(5);
+        hunger.SetValue(5);
         var moves = new System.Collections.Generic.HashSet<float>();
         var falls = new System.Collections.Generic.List<float>();
+        var hungry = new System.Collections.Generic.List<float>();
         happy.valueChanged += () => falls.Add(Time.time);
+        hunger.valueChanged += () => hungry.Add(Time.time);
         for (int i = 0; i < 1200; i++)
         {
             Program.Wait(Program.FrameTime);
@@ -139,6 +142,9 @@ public class AnimalTests
         Assert.InRange(moves.Count, 37, 41); // Move's cooldown is 1 s
         Assert.Equal(4, falls.Count);
         Assert.Equal(10, falls[3] - falls[2], 1); // Happy's is the zoo level's value
+        // Hunger falls by one each hungryTime of the animal's Unit sheet row.
+        Assert.Equal(unit.unitClass == "Lion" ? 20 : 15, hungry[1] - hungry[0], 1);
+        Assert.Equal(5 - hungry.Count, hunger.GetValue());
     }
 
     [Fact]

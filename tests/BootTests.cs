@@ -77,7 +77,8 @@ public class BootTests
             Program.Wait(1);
             Moves.Go("FoodUI", "Buy", "Meat");
         }
-        Program.Wait(40); // the income's timer runs out: the animals and feeders are saved
+        // Until the income's timer runs out: the animals and feeders are saved.
+        for (float end = Time.time + 40; Play.Money <= 40 && Time.time < end;) Program.Wait(Program.FrameTime);
         float money = Play.Money;
         float[] feeders = Play.Game.eatPoints.Select(e => e.Value).ToArray();
         string name = Play.Game.unitObjects[0].unitBase.unitName;

@@ -92,17 +92,20 @@ public class ShopTests
         Program.Wait(0.5f);
         Assert.False(Play.Shows(WindowType.FoodUI));
 
-        Program.Wait(30);
-        Assert.Equal(0, feeder.Value);
-        Assert.Equal(hunger.maxValue, hunger.GetValue());
+        for (float end = Time.time + 30; feeder.Value > 0 && Time.time < end;) Program.Wait(Program.FrameTime);
+        Assert.Equal((0f, hunger.maxValue), (feeder.Value, hunger.GetValue()));
 
-        // A full animal leaves the next feeder alone.
+        // A full animal leaves the next feeder alone, and comes for it once hungry again.
         Program.Execute("addmoney 15");
         Program.Tap(8, -8);
         Program.Wait(0.5f);
         Buy("FoodUI", "Hay");
+        EatPoint next = Play.Game.GetFeedById(1);
+        Assert.Equal(5, next.Value);
+        for (float end = Time.time + 30; hunger.isMax() && Time.time < end; Program.Wait(Program.FrameTime))
+            Assert.True(next.isFree);
         Program.Wait(30);
-        Assert.Equal(5, Play.Game.GetFeedById(1).Value);
+        Assert.Equal(0, next.Value);
     }
 
     [Fact]

@@ -1,4 +1,4 @@
-// Stands in for UnityEngine.AI: NavMeshAgent (walks a straight path each frame) and NavMeshSurface.
+// Stands in for UnityEngine.AI: NavMeshAgent (walks a straight path each frame, on flat ground) and NavMeshSurface.
 namespace UnityEngine.AI
 {
     public class NavMeshAgent : Behaviour
@@ -18,9 +18,10 @@ namespace UnityEngine.AI
 
         public float remainingDistance => hasTarget ? (target - transform.position).magnitude : 0;
 
+        /// <summary>The ground is flat: the agent keeps its own height and walks in x and z.</summary>
         public bool SetDestination(Vector3 target)
         {
-            this.target = target;
+            this.target = new Vector3(target.x, transform.position.y, target.z);
             hasTarget = true;
             return true;
         }
