@@ -82,6 +82,7 @@ public class AnimalTests
         Assert.Equal(0, mother.gender.GetValue());
 
         Assert.True(WaitFor(() => Play.Game.unitObjects.Count == 3, 31));
+        Program.Wait(0.1f); // the young one's Start, should it be born on a wait's last frame
         Unit young = Play.Game.unitObjects[2].unitBase;
         Assert.Equal((2f, false), (mother.gender.GetValue(), mother.isPregnant));
         Assert.Equal(first.unitClass == "Lion" ? 180 : 150, young.GetStatByName("Age").maxValue);
