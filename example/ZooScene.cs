@@ -43,8 +43,8 @@ public static class ZooScene
     /// <summary>The animals: id (as in the Unit sheet), name, class, gender stat (0: none), adult.</summary>
     static readonly (int id, string name, int gender, bool adult)[] Animals =
     {
-        (1, "Lion", 1, true), (2, "Lioness", 2, true), (4, "Zebra", 1, true), (5, "Zebra mare", 2, true),
-        (3, "Lion cub", 0, false), (6, "Zebra foal", 0, false),
+        (1, "Lion", 1, true), (2, "Lioness", 2, true), (3, "Lion cub", 0, false),
+        (4, "Zebra", 1, true), (5, "Zebra mare", 2, true), (6, "Zebra foal", 0, false),
     };
 
     static Transform root;

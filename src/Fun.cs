@@ -65,8 +65,8 @@ public class Fun : SkillWithUse
 
     public void DoSmile()
     {
-        // Value 1 picks smiles[0], so smiles needs an entry for every value from 1 upward.
-        Instantiate(smiles[(int)funStat.GetValue()-1], unit.transform.position, unit.transform.rotation);
+        // Value 1 picks smiles[0]; values below 1 or past the last smile show the nearest one.
+        Instantiate(smiles[Mathf.Clamp((int)funStat.GetValue()-1, 0, smiles.Length - 1)], unit.transform.position, unit.transform.rotation);
     }
 
     public void SetFunStatus(bool status)

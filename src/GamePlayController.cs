@@ -151,9 +151,8 @@ public class GamePlayController : MonoBehaviour
             }
             unitObjects.Add(Instantiate(unit.prefab, spawnPoints[Random.Range(0, spawnPoints.Length)].position,
                 Quaternion.identity, animalParent).GetComponent<UnitObject>());
-            // The Unit asset itself is assigned, not a copy, so setting unitName writes onto that
-            // shared asset.
-            unitObjects[unitObjects.Count -1 ].unitBase = unit;
+            // A copy of the Unit asset, so the name is this animal's and not the shared asset's.
+            unitObjects[unitObjects.Count -1 ].unitBase = Instantiate(unit);
             unitObjects[unitObjects.Count - 1].unitBase.unitName = GetPossibleName();
             Instantiate(inOutEffect, unitObjects[unitObjects.Count -1].transform.position,
                 unitObjects[unitObjects.Count -1].transform.rotation);
@@ -172,7 +171,7 @@ public class GamePlayController : MonoBehaviour
                 animalParent = new GameObject("AnimalGroup").transform;
             }
             unitObjects.Add(Instantiate(unit.prefab, point.position,point.rotation, animalParent).GetComponent<UnitObject>());
-            unitObjects[unitObjects.Count -1 ].unitBase = unit;
+            unitObjects[unitObjects.Count -1 ].unitBase = Instantiate(unit);
             unitObjects[unitObjects.Count - 1].unitBase.unitName = GetPossibleName();
             Instantiate(inOutEffect, unitObjects[unitObjects.Count -1].transform.position,
                 unitObjects[unitObjects.Count -1].transform.rotation);
@@ -418,8 +417,7 @@ public class GamePlayController : MonoBehaviour
     public void UpdateSave()
     {
         #region unitSave
-        // With no animals the old saved animals stay in the save cell.
-        if (unitObjects.Count > 0) 
+        // An empty zoo is written too, so sold animals do not come back on load.
         {
             MonoSingleton<SaveManager>.Instance.saveCell.saveObjects = new SaveObject[unitObjects.Count];
             var temp = MonoSingleton<SaveManager>.Instance.saveCell.saveObjects;

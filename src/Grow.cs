@@ -25,11 +25,10 @@ public class Grow : SkillWithUse
         fatStat = unit.unitBase.AddAndGetStat(fatStat);
 
         growStat.valueisMin += EndCicle;
-        // Next form: a pool unit of the same class but another ID. Random.Range(0, 2) picks index
-        // 0 or 1, so that list needs at least two entries.
-        prefabNewLife = GamePlayController.Instance.generalPool.
-            Where(x => x.unitClass == unit.unitBase.unitClass && x.ID != unit.unitBase.ID).ToList()
-            [UnityEngine.Random.Range(0, 2)];
+        // Next form: a random pool unit of the same class but another ID; null when there is none.
+        var nextForms = GamePlayController.Instance.generalPool.
+            Where(x => x.unitClass == unit.unitBase.unitClass && x.ID != unit.unitBase.ID).ToList();
+        prefabNewLife = nextForms.ElementAtOrDefault(UnityEngine.Random.Range(0, nextForms.Count));
         // A unit with no next form shows a warning as its time runs out.
         if (prefabNewLife == null)
         {

@@ -244,6 +244,15 @@ public class Love : SkillWithUse
         {
             Destroy(loveEffect);
         }
+
+        // The partner's death no longer calls Stop on this destroyed skill.
+        unitObjects.ForEach(x =>
+        {
+            if (x != null)
+            {
+                x.death -= Stop;
+            }
+        });
     }
 
     public void SetPregnant()

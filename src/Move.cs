@@ -20,8 +20,8 @@ public class Move : SkillWithUse
         if (!unit.agent)
         {
             unit.agent = unit.gameObject.AddComponent<NavMeshAgent>();
-            startPosition = unit.transform.position;
         }
+        startPosition = unit.transform.position;
     }
 
     public override bool SpecificCheckSkill()

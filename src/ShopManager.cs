@@ -172,10 +172,11 @@ public class ShopManager : MonoBehaviour
 	{
 		if (shopItemObjects != null && shopItemObjects.Count > 0)
 		{
+			// Entries were made for the items that cost something, in order.
+			var paidItems = shopItems.Where(x => x.cost != 0).ToList();
 			for (int i = 0; i < shopItemObjects.Count; i++)
 			{
-				// Entries and items are paired by index.
-				shopItemObjects[i].Init(shopItems[i].isBuy, shopItems[i].isSelected, isHaveItemUpgrade);
+				shopItemObjects[i].Init(paidItems[i].isBuy, paidItems[i].isSelected, isHaveItemUpgrade);
 			}
 		}
 	}
@@ -268,7 +269,7 @@ public class ShopManager : MonoBehaviour
 			AudioManager.Play("Buy");
 			UpdateDataSkill();
 			Save();
-			AnalyticsWizard.Instance.BuyUpgrade(1, item.ID, item.CurrentValue / item.maxCount);
+			AnalyticsWizard.Instance.BuyUpgrade(1, item.ID, (float)item.CurrentValue / item.maxCount);
 
 		}
 		else

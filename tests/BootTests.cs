@@ -99,7 +99,17 @@ public class BootTests
         Moves.Start("NewGame");
         Assert.Equal(0, Play.Money);
         Assert.True(loaded == null);
-        Assert.Single(Play.Game.unitObjects);
+        UnitObject last = Assert.Single(Play.Game.unitObjects);
+
+        // Sold to the last animal, the zoo is saved empty at the next payout.
+        Program.Tap(last.transform.position.x, last.transform.position.z);
+        Program.Wait(0.5f);
+        Moves.Go("InfoUI", "Sell");
+        money = Play.Money;
+        for (float end = Time.time + 40; Play.Money == money && Time.time < end;) Program.Wait(Program.FrameTime);
+        Program.Start();
+        Moves.Start("Continue");
+        Assert.Empty(Play.Game.unitObjects);
     }
 
     [Fact]

@@ -32,6 +32,10 @@ public class ShopTests
         Assert.Equal(300, Play.Money);
         Buy("Shop", "Lion"); // the exact price is enough
         Assert.Equal(0, Play.Money);
+        // The young ones, free and without an entry, come between them in the pool: the bought
+        // Zebra's own entry offers Select.
+        Assert.Equal("Zebra", string.Join(",", WindowManager.GetWindow(WindowType.Shop).GetComponentsInChildren<ShopItemObject>()
+            .Where(e => e.selectBtn.gameObject.activeSelf).Select(e => e.nameText.text)));
         Buy("Shop", "Zebra");
         Assert.True(Play.Shows(WindowType.NoMoney));
         Assert.Equal(3, Play.Game.unitObjects.Count);
@@ -39,6 +43,7 @@ public class ShopTests
         Program.Execute("addmoney 600");
         Buy("Shop", "Zebra", 4); // in one frame: the fourth finds the zoo full and is not charged
         Assert.Equal((6, 150f), (Play.Game.unitObjects.Count, Play.Money));
+        Assert.Equal(6, Play.Game.unitObjects.Select(u => u.unitBase.unitName).Distinct().Count());
         Assert.True(Play.Shows(WindowType.Shop));
         Assert.False(Program.Click("Shop", "Buy", "Lion"));
     }

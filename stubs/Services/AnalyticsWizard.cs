@@ -20,7 +20,7 @@ public class AnalyticsWizard
     public void NoMoney() => Report(nameof(NoMoney));
     public void StartLevel(int level, int n) => Report(nameof(StartLevel), level, n);
     public void BuyItem(int a, int id) => Report(nameof(BuyItem), a, id);
-    public void BuyUpgrade(int a, int id, int n) => Report(nameof(BuyUpgrade), a, id, n);
+    public void BuyUpgrade(int a, int id, float n) => Report(nameof(BuyUpgrade), a, id, n);
 
     public void SetMenu(Menu menu)
     {
@@ -30,6 +30,6 @@ public class AnalyticsWizard
 
     public Menu GetMenu() => Analytics.Instance.CurrentMenu;
 
-    private static void Report(string name, params int[] values) =>
+    private static void Report(string name, params object[] values) =>
         Debug.Log($"Analytics: {name} {string.Join(" ", values)}".TrimEnd());
 }

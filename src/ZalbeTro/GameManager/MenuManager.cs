@@ -370,9 +370,9 @@ namespace ZalbeTro.GameManager {
 				});
                 // This and the matching Close handlers in Options and PopupMap also hide pause.
                 // Closing any of these overlays opened from the game returns straight to play, not
-                // to the pause window. They reference pause even if it was never found.
+                // to the pause window. A scene without a pause window skips that part.
                 licenses.AddEventOnButton(GameButtons.Close, delegate {
-                    pause.Hide();
+                    if (pause) pause.Hide();
                 });
                 licenses.AddEventOnButton(GameButtons.MoreGames, delegate {
 					GameEvents.Instance.tapMoreGames.Invoke();
@@ -394,7 +394,7 @@ namespace ZalbeTro.GameManager {
 					options.Hide();
 				});
                 options.AddEventOnButton(GameButtons.Close, delegate {
-                    pause.Hide();
+                    if (pause) pause.Hide();
                 });
             }
 
@@ -408,7 +408,7 @@ namespace ZalbeTro.GameManager {
 					popupMap.Hide();
 				});
                 popupMap.AddEventOnButton(GameButtons.Close, delegate {
-                    pause.Hide();
+                    if (pause) pause.Hide();
                 });
             }
 

@@ -101,6 +101,7 @@ namespace ZalbeTro.GameManager
 
             if (animRect == null)
             {
+                animRect = GetComponent<RectTransform>();
                 canvasGroup = GetComponent<CanvasGroup>();
             }
             else
@@ -146,7 +147,8 @@ namespace ZalbeTro.GameManager
             canvasGroup.DOKill();
             
             DOTween.Kill(gameObject);
-            Sequence seq = DOTween.Sequence().AppendCallback(() =>
+            // Targeted like Hide's, so a hide or pop-up that follows kills it.
+            Sequence seq = DOTween.Sequence().SetTarget(canvasGroup).AppendCallback(() =>
             {
                 gameObject.SetActive(true);
             });
