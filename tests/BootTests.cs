@@ -78,7 +78,7 @@ public class BootTests
             Moves.Go("FoodUI", "Buy", "Meat");
         }
         // Until the income's timer runs out: the animals and feeders are saved.
-        for (float end = Time.time + 40; Play.Money <= 40 && Time.time < end;) Program.Wait(Program.FrameTime);
+        Play.WaitUntil(() => Play.Money > 40, 40);
         float money = Play.Money;
         float[] feeders = Play.Game.eatPoints.Select(e => e.Value).ToArray();
         string name = Play.Game.unitObjects[0].unitBase.unitName;
@@ -106,7 +106,7 @@ public class BootTests
         Program.Wait(0.5f);
         Moves.Go("InfoUI", "Sell");
         money = Play.Money;
-        for (float end = Time.time + 40; Play.Money == money && Time.time < end;) Program.Wait(Program.FrameTime);
+        Play.WaitUntil(() => Play.Money != money, 40);
         Program.Start();
         Moves.Start("Continue");
         Assert.Empty(Play.Game.unitObjects);

@@ -35,6 +35,12 @@ public static class Play
         Program.Wait(2);
     }
 
+    /// <summary>Runs frames until done holds, for at most that many seconds.</summary>
+    public static void WaitUntil(Func<bool> done, float seconds)
+    {
+        for (float end = Time.time + seconds; !done() && Time.time < end;) Program.Wait(Program.FrameTime);
+    }
+
     public static GamePlayController Game => GamePlayController.Instance;
 
     public static float Money => ConcreteMenuManager.Instance.playerMoney;

@@ -97,7 +97,7 @@ public class ShopTests
         Program.Wait(0.5f);
         Assert.False(Play.Shows(WindowType.FoodUI));
 
-        for (float end = Time.time + 30; feeder.Value > 0 && Time.time < end;) Program.Wait(Program.FrameTime);
+        Play.WaitUntil(() => feeder.Value <= 0, 30);
         Assert.Equal((0f, hunger.maxValue), (feeder.Value, hunger.GetValue()));
 
         // A full animal leaves the next feeder alone, and comes for it once hungry again.
