@@ -189,15 +189,14 @@ public class GamePlayController : MonoBehaviour
     /// </summary>
     public string GetPossibleName()
     {
-        List<string> temp = new List<string>();
+        List<string> usedNames = new List<string>();
         unitObjects.ForEach(x =>
         {
-            temp.Add(x.unitBase.unitName);
+            usedNames.Add(x.unitBase.unitName);
         });
 
-        var ttt = names;
-        ttt = ttt.Except(temp).ToList();
-        return ttt[Random.Range(0, ttt.Count)];
+        var freeNames = names.Except(usedNames).ToList();
+        return freeNames[Random.Range(0, freeNames.Count)];
     }
 
     public void SetHappyReduseValue()
