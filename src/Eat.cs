@@ -108,8 +108,7 @@ public class Eat : SkillWithUse
 
             unit.isFree = false;
             isAlwaysUse = true;
-            int rand = Random.Range(0, eatPoints.Count);
-            tempEatPoint = eatPoints[rand];
+            tempEatPoint = eatPoints[Random.Range(0, eatPoints.Count)];
             // Claiming the point keeps other units' CheckFreeFood from choosing it.
             tempEatPoint.isFree = false;
             target = tempEatPoint.transform;

@@ -10,8 +10,7 @@ public class Location : MonoBehaviour
 	{
 		// The paired object is this object's name plus "R"; it is reparented here and starts
 		// hidden.
-		string LocRName = this.name + "R";
-		loc = GameObject.Find(LocRName);
+		loc = GameObject.Find(this.name + "R");
 		if (loc)
 		{
 			loc.transform.parent = this.transform;

@@ -428,8 +428,7 @@ public class ShopManager : MonoBehaviour
 	{
 		var item = skillItems.Where(x => x.stringId == ID).FirstOrDefault();
 		// Level 1 reads the first value; CurrentValue must be at least 1.
-		float v = item.lvlValues[item.CurrentValue - 1];
-		return v;
+		return item.lvlValues[item.CurrentValue - 1];
 	}
 	
 

@@ -128,14 +128,12 @@ namespace ZalbeTro.Audio
 
         public static void PlayRandom(string[] s)
         {
-            string ss = GetRandomStringfromArray(s);
-            Play(ss);
+            Play(GetRandomStringfromArray(s));
         }
         
         public static void PlayRandom(List<string> s)
         {
-            string ss = GetRandomStringfromArray(s);
-            Play(ss);
+            Play(GetRandomStringfromArray(s));
         }
     }
 }
