@@ -65,12 +65,12 @@ public class Love : SkillWithUse
     {
 
 
-        // Pregnancy ends pregnantTime seconds after SetPregnant. Gender becomes 2 and the chosen
-        // child spawns here.
+        // Pregnancy ends pregnantTime seconds after SetPregnant. Gender becomes Female again and the
+        // chosen child spawns here.
         if (isPregnant&& pregnantTimer< Time.time - pregnantTime)
         {
             isPregnant = false;
-            gender.SetValue(2);
+            gender.SetValue((int)Gender.Female);
             GamePlayController.Instance.SpawnUnit(child,unit.transform);
         }   
        
@@ -257,9 +257,10 @@ public class Love : SkillWithUse
 
     public void SetPregnant()
     {
-        // Gender 0 keeps her out of other units' candidate lists, which require a value above 0.
+        // Gender Neutral (0) keeps her out of other units' candidate lists, which require a value
+        // above 0.
         pregnantTimer = Time.time;
-        gender.SetValue(0);
+        gender.SetValue((int)Gender.Neutral);
         isPregnant = true;
     }
 }

@@ -15,9 +15,9 @@ public class LoveEffect : SkillEffect
         unit.transform.DOLookAt(source.transform.position, 1, AxisConstraint.None);
 
         Love love = unit.unitBase.GetSkillByName("Love") as Love;
-        // Saves the partner's gender and sets 0, so other units' GetFree skips it.
+        // Saves the partner's gender and sets Neutral, so other units' GetFree skips it.
         love.tempGender = love.gender.GetValue();
-        love.gender.SetValue(0f);
+        love.gender.SetValue((int)Gender.Neutral);
 
     }
 
