@@ -50,8 +50,8 @@ public class ConcreteMenuManager : MenuManager
       {
             // Load must run before reading saveCell, otherwise currency comes from an unloaded
             // cell.
-            MonoSingleton<SaveManager>.Instance.LoadData();
-            playerMoney = MonoSingleton<SaveManager>.Instance.saveCell.currency;
+            SaveManager.Instance.LoadData();
+            playerMoney = SaveManager.Instance.saveCell.currency;
             
             InitListeners();
       }
@@ -68,7 +68,7 @@ public class ConcreteMenuManager : MenuManager
             });
             DebugConsole.OnClearPrefs = (() =>
             {
-                  MonoSingleton<SaveManager>.Instance.DeleteSaves();
+                  SaveManager.Instance.DeleteSaves();
                   
                   // After deleting saves the first scene is reloaded, so no in-memory state
                   // outlives the wipe.
@@ -201,8 +201,8 @@ public class ConcreteMenuManager : MenuManager
       {
             // The save stores playerMoney after clamping, not the raw sum.
             playerMoney += amount;
-            MonoSingleton<SaveManager>.Instance.saveCell.currency = playerMoney;
-            MonoSingleton<SaveManager>.Instance.SaveData();
+            SaveManager.Instance.saveCell.currency = playerMoney;
+            SaveManager.Instance.SaveData();
             
       }
 
@@ -211,8 +211,8 @@ public class ConcreteMenuManager : MenuManager
             // The reward amount comes from a config key "reward" + id and is truncated to int;
             // e.g. id 2 reads "reward2".
             playerMoney += (int) ConfigProvider.GetDelay("reward"+id, false);
-            MonoSingleton<SaveManager>.Instance.saveCell.currency = playerMoney;
-            MonoSingleton<SaveManager>.Instance.SaveData();
+            SaveManager.Instance.saveCell.currency = playerMoney;
+            SaveManager.Instance.SaveData();
       }
 
       /// <summary>
@@ -263,6 +263,6 @@ public class ConcreteMenuManager : MenuManager
 
       private void OnClickAnyButtons()
       {
-            MonoSingleton<AudioManager>.Instance.PlaySound("Click");
+            AudioManager.Instance.PlaySound("Click");
       }
 }

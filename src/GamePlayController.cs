@@ -257,7 +257,7 @@ public class GamePlayController : MonoBehaviour
         // Navigation switches only when the count changed, to the index of the newest location.
         if (currCount != locationInstances.Count )
         {
-            Singleton<NavigationBaker>.Instance.SwichNavMesh(locationInstances.Count -1);
+            NavigationBaker.Instance.SwichNavMesh(locationInstances.Count -1);
         }
     }
 
@@ -328,7 +328,7 @@ public class GamePlayController : MonoBehaviour
         // Assumes every unit has a Sale skill; the cast yields null otherwise.
         Sale sale =  unitObject.unitBase.GetSkillByName("Sale") as Sale;
         sale.SaleUnit();
-        MonoSingleton<AudioManager>.Instance.PlaySound("Buy");
+        AudioManager.Instance.PlaySound("Buy");
         // The object is removed from tracking here; the sale skill is relied on to remove it from
         // the scene.
         unitObjects.Remove(unitObject);
@@ -379,7 +379,7 @@ public class GamePlayController : MonoBehaviour
             moneyTimer = Random.Range(20, 40);
             GetHappyAnimalCount();
             UpdateSave();
-            MonoSingleton<AudioManager>.Instance.PlaySound("Buy");
+            AudioManager.Instance.PlaySound("Buy");
             // Payout is base plus base times happy count times happyK over 2, truncated; e.g. base
             // 10, 3 happy, happyK 0.5 gives 10 + (int)(0.75*10) = 17.
             int rew = moneyTimeRewardValue + (int)((countHappyAnimal * happyK /2) * moneyTimeRewardValue);
@@ -418,8 +418,8 @@ public class GamePlayController : MonoBehaviour
         #region unitSave
         // An empty zoo is written too, so sold animals do not come back on load.
         {
-            MonoSingleton<SaveManager>.Instance.saveCell.saveObjects = new SaveObject[unitObjects.Count];
-            var temp = MonoSingleton<SaveManager>.Instance.saveCell.saveObjects;
+            SaveManager.Instance.saveCell.saveObjects = new SaveObject[unitObjects.Count];
+            var temp = SaveManager.Instance.saveCell.saveObjects;
 
             for (var i = 0; i < unitObjects.Count; i++)
             {
@@ -434,8 +434,8 @@ public class GamePlayController : MonoBehaviour
                 temp[i].unitName = unitObjects[i].unitBase.unitName;
                 temp[i].age = unitObjects[i].unitBase.GetStatByName("Age").GetValue();
             }
-            MonoSingleton<SaveManager>.Instance.saveCell.saveObjects = temp;
-            MonoSingleton<SaveManager>.Instance.SaveData();
+            SaveManager.Instance.saveCell.saveObjects = temp;
+            SaveManager.Instance.SaveData();
         }
         #endregion
 
@@ -443,17 +443,17 @@ public class GamePlayController : MonoBehaviour
         {
             // Feeder values are written to the cell but not saved here; they persist on the next
             // SaveData.
-            MonoSingleton<SaveManager>.Instance.saveCell.eatPointsValues = new float[eatPoints.Count];
-            for (var i = 0; i < MonoSingleton<SaveManager>.Instance.saveCell.eatPointsValues.Length; i++)
+            SaveManager.Instance.saveCell.eatPointsValues = new float[eatPoints.Count];
+            for (var i = 0; i < SaveManager.Instance.saveCell.eatPointsValues.Length; i++)
             {
-                MonoSingleton<SaveManager>.Instance.saveCell.eatPointsValues[i] = eatPoints[i].Value;
+                SaveManager.Instance.saveCell.eatPointsValues[i] = eatPoints[i].Value;
             }
         }
     }
 
     public void Load()
     {
-        SaveObject[] temp = MonoSingleton<SaveManager>.Instance.saveCell.saveObjects;
+        SaveObject[] temp = SaveManager.Instance.saveCell.saveObjects;
         if(animalParent == null)
         {
             animalParent = new GameObject("AnimalGroup").transform;
@@ -490,9 +490,9 @@ public class GamePlayController : MonoBehaviour
         if (eatPoints.Count > 0)
         {
             // Bounded by both lengths, so extra saved or extra scene feeders are skipped.
-            for (int i = 0; i < MonoSingleton<SaveManager>.Instance.saveCell.eatPointsValues.Length && i < eatPoints.Count; i++)
+            for (int i = 0; i < SaveManager.Instance.saveCell.eatPointsValues.Length && i < eatPoints.Count; i++)
             {
-                eatPoints[i].Value = MonoSingleton<SaveManager>.Instance.saveCell.eatPointsValues[i];
+                eatPoints[i].Value = SaveManager.Instance.saveCell.eatPointsValues[i];
             }
         }
         CanvasManager.Instance.UpdateStatusZoo(countHappyAnimal/maxAnimal);

@@ -22,10 +22,10 @@ public class PartsTests
         Program.Wait(0.1f); // past the clip's 0.1 s and the 0.1 s after it
         Assert.Equal(0, Clicks());
 
-        MonoSingleton<AudioManager>.Instance.Sound = 0.25f;
-        MonoSingleton<AudioManager>.Instance.Music = 0.5f;
+        AudioManager.Instance.Sound = 0.25f;
+        AudioManager.Instance.Music = 0.5f;
         Program.Start();
-        Assert.Equal((0.25f, 0.5f), (MonoSingleton<AudioManager>.Instance.Sound, MonoSingleton<AudioManager>.Instance.Music));
+        Assert.Equal((0.25f, 0.5f), (AudioManager.Instance.Sound, AudioManager.Instance.Music));
     }
 
     [Fact]
