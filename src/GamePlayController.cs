@@ -434,7 +434,6 @@ public class GamePlayController : MonoBehaviour
                 temp[i].unitName = unitObjects[i].unitBase.unitName;
                 temp[i].age = unitObjects[i].unitBase.GetStatByName("Age").GetValue();
             }
-            SaveManager.Instance.saveCell.saveObjects = temp;
             SaveManager.Instance.SaveData();
         }
         #endregion
